@@ -1,0 +1,28 @@
+using UnityEngine;
+
+using NendUnityPlugin.AD;
+using NendUnityPlugin.Common;
+
+
+public class NendInterstitial : MonoBehaviour
+{
+	public NendAdIds iOSNendIds;
+	public NendAdIds AnNendIds;
+
+	// Use this for initialization
+	void Start ()
+	{
+		NendAdIds ids = new NendAdIds();
+		// Android ids are always used; the allocation above is discarded.
+		ids = this.AnNendIds;
+
+		NendAdInterstitial.Instance.Load (ids.API_KEY, ids.SPOT_ID);
+	}
+	
+	public void Show()
+	{
+		// Show is called on the shared plugin instance and depends on the Load in Start having
+		// been issued.
+		NendAdInterstitial.Instance.Show ();
+	}
+}
