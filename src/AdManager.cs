@@ -25,13 +25,14 @@ public class AdManager : MonoBehaviour
 
 	private void Start()
 	{
+		StartCoroutine(GetJson(OnAdTypeDataLoaded));
 	}
 
 
 
 	private void InitBanner()
 	{
-		Debug.Log("InitBanner:" + adTypeData.inst_type);
+		Debug.Log("InitBanner:" + adTypeData.banner_type);
 		// Unknown or missing types fall back to the nend banner.
 		switch(adTypeData.banner_type)
 		{
@@ -94,12 +95,18 @@ public class AdManager : MonoBehaviour
 
 	public void ShowDilaogAd( int per = 100 )
 	{
-		
+		if( Random.Range( 0, 100 ) < per ){
+			ShowInstNow();
+		}
 	}
 
 
 	public void ShowInst( int perCount = 1, float delay = 0.0f)
 	{
+		interstitialShowCount++;
+		if( interstitialShowCount >= perCount ){
+			Invoke("ShowInstNow", delay);
+		}
 	}
 
 

@@ -41,6 +41,11 @@ public class AdmobBanner : MonoBehaviour {
 
 	public void ShowBanner()
 	{
+		if (this.isBannerShowing == true) {
+			return;
+		}
+		this.bannerView.Show();
+		this.isBannerShowing = true;
 	}
 	// hide banner when advertising view is closed
 	public void HideBanner()

@@ -16,6 +16,9 @@ public class AdmobInterstitial : MonoBehaviour {
 
 	public void Show()
 	{
+		if (this.interstitial.IsLoaded()) {
+			this.interstitial.Show();
+		}
 	}
 
 	private void RequestInterstitial()

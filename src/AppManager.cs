@@ -39,9 +39,6 @@ public class AppManager : MonoBehaviour {
 	public bool isLangJa = true;
 
 
-	/// <summary>
-	/// Not read in the code shown.
-	/// </summary>
 	private float AD_SHOW_INTERVAL_SEC = 45.0f;
 	private string firstBootFlagSaveKey = "firstBootFlag";
 
@@ -92,6 +89,17 @@ public class AppManager : MonoBehaviour {
 			this.growManager.updateDayText();
 			this.waterManager.updateWaterColor();
 			this.foodManager.updateFoodText();
+			this.ShowNewDialog();
+			break;
+
+		case STATE.NORMAL:
+			if (this.isWatchMode) {
+				this.updateIntervalCount += Time.deltaTime;
+				if (this.updateIntervalCount >= AD_SHOW_INTERVAL_SEC) {
+					this.updateIntervalCount = 0.0f;
+					this.ShowInterstitialAd();
+				}
+			}
 			break;
 
 		case STATE.START:

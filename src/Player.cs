@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class Player : MonoBehaviour {
+
+	// 0 means no player yet.
+	public int playerType = 1;
+	public string playerName = Define.DEFAULA_PLAYE_NAME;
+
+	public int GetPlayerType()
+	{
+		return this.playerType;
+	}
+
+	public string GetPlayerName()
+	{
+		return this.playerName;
+	}
+}
