@@ -273,10 +273,10 @@ public class AppManager : MonoBehaviour {
 	{
 		Debug.Log ("OnApplicationPause:" + pauseStatus.ToString () );
 		// Reminders are registered on pause, and resuming sets RESUME so the resume branch runs on
-		// the next Update.
+		// the next Update, except while the death dialog waits for RESET.
 		if (pauseStatus) {
 			this._registerLocalNotifications ();
-		}else{
+		}else if (this.state != STATE.CANT_UPDATE_WAITING) {
 			this.state = STATE.RESUME;
 		}
 	}

@@ -106,6 +106,9 @@ public class GameTests
 		Assert.False(app.uiCanvas.activeSelf);
 		Assert.False(app.player.activeSelf);
 		Assert.Contains("到西天", dialog.bodyText.text);
+		Application.Pause(true);
+		Application.Pause(false);
+		Scene.Frames(3);
 		dialog.OnButton(true);
 		Scene.Frames(3);
 		Assert.StartsWith("来养育", dialog.titleText.text);
