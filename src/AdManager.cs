@@ -93,7 +93,7 @@ public class AdManager : MonoBehaviour
 		}
 	}
 
-	public void ShowDilaogAd( int per = 100 )
+	public void ShowDialogAd( int per = 100 )
 	{
 		if( Random.Range( 0, 100 ) < per ){
 			ShowInstNow();

@@ -119,7 +119,7 @@ public class AppManager : MonoBehaviour {
 							result => {
 								// The dialog ad is shown only when the notice check reports false.
 								if( !result ){
-									this.adManager.ShowDilaogAd(100);
+									this.adManager.ShowDialogAd(100);
 								}
 							});
 					} else {
@@ -173,19 +173,19 @@ public class AppManager : MonoBehaviour {
 	{
 		DialogManager.Instance.SetLabel(Define.NORMAL_DIALOG_SELECT_TEXT_1, Define.NORMAL_DIALOG_SELECT_TEXT_2, Define.NORMAL_DIALOG_SELECT_TEXT_3);
 		DialogManager.Instance.ShowSubmitDialog( 
-			isLangJa ? "来养育一只属于你自己的" + Define.DEFAULA_PLAYE_NAME + "吧"
-			: "Grow your " + Define.DEFAULA_PLAYE_NAME + "!"
+			isLangJa ? "来养育一只属于你自己的" + Define.DEFAULT_PLAYER_NAME + "吧"
+			: "Grow your " + Define.DEFAULT_PLAYER_NAME + "!"
 			, 
-			isLangJa ? "养育方法非常简单。\n至少每4天给它喂食1次，每周清理1次就可以了。\n" + Define.DEFAULA_PLAYE_NAME + "每天都会一点点长大的。"
-			: "Care of " + Define.DEFAULA_PLAYE_NAME + " is very easy.\nFeed your " + Define.DEFAULA_PLAYE_NAME + " once every four days and clean once a week.", 
+			isLangJa ? "养育方法非常简单。\n至少每4天给它喂食1次，每周清理1次就可以了。\n" + Define.DEFAULT_PLAYER_NAME + "每天都会一点点长大的。"
+			: "Care of " + Define.DEFAULT_PLAYER_NAME + " is very easy.\nFeed your " + Define.DEFAULT_PLAYER_NAME + " once every four days and clean once a week.", 
 			delegate(bool result) {
 
 					DialogManager.Instance.SetLabel(Define.NORMAL_DIALOG_SELECT_TEXT_1, Define.NORMAL_DIALOG_SELECT_TEXT_2, Define.NORMAL_DIALOG_SELECT_TEXT_3);
 					DialogManager.Instance.ShowSubmitDialog(
 					isLangJa ? "现在就来给它喂食看看吧。"
-								: "First, Let's feed your " + Define.DEFAULA_PLAYE_NAME + ".", 
-					isLangJa ? Define.DEFAULA_PLAYE_NAME + "肚子有些饿了。\n请给它喂食到吃饱为止。"
-								: Define.DEFAULA_PLAYE_NAME + " looks a little hungry.\nFeed it until full.", 
+								: "First, Let's feed your " + Define.DEFAULT_PLAYER_NAME + ".", 
+					isLangJa ? Define.DEFAULT_PLAYER_NAME + "肚子有些饿了。\n请给它喂食到吃饱为止。"
+								: Define.DEFAULT_PLAYER_NAME + " looks a little hungry.\nFeed it until full.", 
 					delegate(bool nextresult) {
 						return ;
 					});
@@ -194,7 +194,7 @@ public class AppManager : MonoBehaviour {
 			});
 
 		// Runs immediately after the first dialog is shown, not after it is closed.
-		waterManager.SetWaterCleen();
+		waterManager.SetWaterClean();
 		this.state = STATE.NORMAL;
 	}
 
@@ -261,7 +261,7 @@ public class AppManager : MonoBehaviour {
 
 		DialogManager.Instance.SetLabel(Define.NORMAL_DIALOG_SELECT_TEXT_1, Define.NORMAL_DIALOG_SELECT_TEXT_2, Define.NORMAL_DIALOG_SELECT_TEXT_3);
 		DialogManager.Instance.ShowSubmitDialog(
-			isLangJa ? playerName + "到西天拜佛求经去了……\n擦干眼泪，让我们来养只新的" + Define.DEFAULA_PLAYE_NAME + "吧。"
+			isLangJa ? playerName + "到西天拜佛求经去了……\n擦干眼泪，让我们来养只新的" + Define.DEFAULT_PLAYER_NAME + "吧。"
 				: "Your " + playerName + " has died.\nLet's grow the new one.", 
 			delegate(bool result) {
 					state = STATE.RESET;
@@ -300,7 +300,7 @@ public class AppManager : MonoBehaviour {
 		DialogManager.Instance.SetLabel(Define.NORMAL_DIALOG_SELECT_TEXT_1, Define.NORMAL_DIALOG_SELECT_TEXT_2, Define.NORMAL_DIALOG_SELECT_TEXT_3);
 		DialogManager.Instance.ShowSelectDialog(
 			isLangJa ? "要换一个大点的笼子吗？" : "Do you want to change more big cage?"
-			, isLangJa ? "（换好后，" + Define.DEFAULA_PLAYE_NAME + "看起来会更小些）" :  "(*" + Define.DEFAULA_PLAYE_NAME + " will look smaller than now.)",
+			, isLangJa ? "（换好后，" + Define.DEFAULT_PLAYER_NAME + "看起来会更小些）" :  "(*" + Define.DEFAULT_PLAYER_NAME + " will look smaller than now.)",
 			delegate(bool result) {
 				// On yes the state stays WAITING; it is left to incrementPoolLv to change it.
 				if( result ){
@@ -353,7 +353,7 @@ public class AppManager : MonoBehaviour {
 			// i from 2 to 50 gives reminders at 14 days up to 350 days; 86400*7*i stays well
 			// within int range.
 			timeInterval = 86400*7 * i ;
-			string str1 = isLangJa ? Define.DEFAULA_PLAYE_NAME + "的音容笑貌，请偶尔回想一下…" : "Remember " + Define.DEFAULA_PLAYE_NAME + "...";
+			string str1 = isLangJa ? Define.DEFAULT_PLAYER_NAME + "的音容笑貌，请偶尔回想一下…" : "Remember " + Define.DEFAULT_PLAYER_NAME + "...";
 			Notification.RegisterLocalNotification(flagIdx++, timeInterval, str1 );
 		}
 	}

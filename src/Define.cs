@@ -2,7 +2,7 @@ public class Define {
 
 	public const bool DEBUG_MODE = false;
 
-	public const string DEFAULA_PLAYE_NAME = "宠物";
+	public const string DEFAULT_PLAYER_NAME = "宠物";
 
 	public const string NORMAL_DIALOG_SELECT_TEXT_1 = "是";
 	public const string NORMAL_DIALOG_SELECT_TEXT_2 = "否";

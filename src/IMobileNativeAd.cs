@@ -81,7 +81,7 @@ public class IMobileNativeAd : MonoBehaviour {
 				this.PlayImageUtScale();
 			}
 			if( isUseTextEffect ){
-				StartCoroutine( this.PlayTextAnimaiton() );
+				StartCoroutine( this.PlayTextAnimation() );
 			}
 			// The click listener goes on the image object, so only the image, not the text, opens
 			// the ad.
@@ -105,7 +105,7 @@ public class IMobileNativeAd : MonoBehaviour {
 	}
 
 
-	private IEnumerator PlayTextAnimaiton( )
+	private IEnumerator PlayTextAnimation( )
 	{
 		float timer = 0.0f;
 		// 文字列の表示数.

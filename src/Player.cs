@@ -4,7 +4,7 @@ public class Player : MonoBehaviour {
 
 	// 0 means no player yet.
 	public int playerType = 1;
-	public string playerName = Define.DEFAULA_PLAYE_NAME;
+	public string playerName = Define.DEFAULT_PLAYER_NAME;
 
 	public int GetPlayerType()
 	{

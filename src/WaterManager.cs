@@ -19,7 +19,7 @@ public class WaterManager : CareManager {
 		this.waterImage.color = Color.Lerp(this.dirtyColor, this.cleanColor, this.getRestRate());
 	}
 
-	public void SetWaterCleen()
+	public void SetWaterClean()
 	{
 		this.saveNow();
 		this.updateWaterColor();
@@ -27,7 +27,7 @@ public class WaterManager : CareManager {
 
 	public void changeWater()
 	{
-		this.SetWaterCleen();
+		this.SetWaterClean();
 		FindObjectOfType<AppManager>().state = AppManager.STATE.WATER_CHANGE_END;
 	}
 

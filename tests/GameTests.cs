@@ -288,10 +288,10 @@ public class GameTests
 		Scene.Frames(2);
 		Assert.Equal(1, Logged("nend interstitial shown"));
 		ads.ShowInst(2, 0.0f);
-		ads.ShowDilaogAd(0);
+		ads.ShowDialogAd(0);
 		Scene.Frames(2);
 		Assert.Equal(1, Logged("nend interstitial shown"));
-		ads.ShowDilaogAd(100);
+		ads.ShowDialogAd(100);
 		Assert.Equal(2, Logged("nend interstitial shown"));
 	}
 
