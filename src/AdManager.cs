@@ -114,8 +114,7 @@ public class AdManager : MonoBehaviour
 	{
 		// Any network error, non-JSON body or the literal "[]" falls back to a default AdTypeData,
 		// so the callback is always invoked exactly once.
-		string serverNoticeUrl = Define.SERVER_ADTYPE_URL;
-		WWW www = new WWW (serverNoticeUrl);
+		WWW www = new WWW (Define.SERVER_ADTYPE_URL);
 		yield return www;
 		if (www.error == null && IsJson (www.text) && www.text != "[]") {
 			AdTypeData data = JsonMapper.ToObject<AdTypeData> (www.text);

@@ -244,10 +244,7 @@ public class AppManager : MonoBehaviour {
 			//保存
 			PlayerPrefs.SetInt ( reviewFlagName, 1 );
 			if( result ){
-				string gotoUrl = string.Empty;
-					gotoUrl = Define.AN_STORE_URL;
-
-				Application.OpenURL(gotoUrl);
+				Application.OpenURL(Define.AN_STORE_URL);
 			}
 			return ;
 		});
@@ -360,9 +357,9 @@ public class AppManager : MonoBehaviour {
 
 	public void SetWatchMode( bool flag )
 	{
-		texts.gameObject.SetActive(!flag);
-		buttons.gameObject.SetActive(!flag);
-		watchEndButton.gameObject.SetActive (flag);
+		texts.SetActive(!flag);
+		buttons.SetActive(!flag);
+		watchEndButton.SetActive (flag);
 		isWatchMode = flag;
 		updateIntervalCount = 0.0f;
 		// Only leaving watch mode shows the dialog and then the interstitial.

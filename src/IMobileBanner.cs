@@ -10,11 +10,8 @@ public class IMobileBanner : MonoBehaviour {
 	void Start () {
 		bool isLandscape = false;
 
-		ids = new IMobileAdIds();
-		// The fresh instance above is immediately replaced; the Android ids are used regardless of
-		// platform.
+		// The Android ids are used regardless of platform.
 		ids = this.AnIMobileAdIds;
-		isLandscape = false;
 
 		IMobileSdkAdsUnityPlugin.registerInline( ids.partnerId , ids.mediaId , ids.spotId ) ;
 		// Register must precede start and show for the same spot id.

@@ -8,8 +8,7 @@ public class IMobileInterstitial : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		ids = new IMobileAdIds();
-		// Android ids are always used; the preceding allocation is discarded.
+		// Android ids are always used.
 		ids = this.AnIMobileAdIds;
 
 		IMobileSdkAdsUnityPlugin.registerFullScreen( ids.partnerId , ids.mediaId , ids.spotId ) ;

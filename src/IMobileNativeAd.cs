@@ -55,7 +55,6 @@ public class IMobileNativeAd : MonoBehaviour {
 	{
 		isInit = true;
 
-		ids = new IMobileAdIds();
 		ids = this.AnIMobileAdIds;
 
 		IMobileSdkAdsUnityPlugin.registerInline( ids.partnerId , ids.mediaId , ids.spotId ) ;

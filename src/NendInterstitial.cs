@@ -12,9 +12,8 @@ public class NendInterstitial : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		NendAdIds ids = new NendAdIds();
-		// Android ids are always used; the allocation above is discarded.
-		ids = this.AnNendIds;
+		// Android ids are always used.
+		NendAdIds ids = this.AnNendIds;
 
 		NendAdInterstitial.Instance.Load (ids.API_KEY, ids.SPOT_ID);
 	}

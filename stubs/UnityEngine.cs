@@ -48,7 +48,6 @@ namespace UnityEngine
 			this.transform = new Transform { gameObject = this };
 			scene.Add(this);
 		}
-		public GameObject gameObject { get { return this; } }
 		public bool activeInHierarchy { get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 		public void SetActive(bool value) { activeSelf = value; }
 		public T GetComponent<T>() where T : Component { return components.OfType<T>().FirstOrDefault(); }
